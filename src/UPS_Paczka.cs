@@ -109,10 +109,9 @@ namespace i_KurierUPS
                             if (dr.Read())
                             {
                                 this._Lp = int.Parse(dr["Lp"].ToString());
-                                // Casts the label column to string while Dodaj writes it as bytes;
-                                // if the column holds binary data, this cast throws and the catch
-                                // path resets the fields.
-                                this._Etykieta = (string)dr["Etykieta"];
+                                // Dodaj stores the label as bytes; it is read back as their base64
+                                // text, the form the service hands labels in.
+                                this._Etykieta = Convert.ToBase64String((byte[])dr["Etykieta"]);
                                 this._NrMonitorowania = (string)dr["NrMonitorowania"];
                                 rResult = true;
                             }

@@ -124,6 +124,10 @@ namespace i_KurierUPS
             
             try
             {
+                if (!Walidacja())
+                {
+                    return false;
+                }
                i_KurierUPS.ShipWebReference.ShipService svc;
 
                 i_KurierUPS.ShipWebReference.ShipmentRequest sr;

@@ -1,8 +1,6 @@
 using System;
 using System.Windows.Forms;
-using Pomocne.Operacje;
 using System.Data.OleDb;
-using PomocnePDF.Operacje;
 
 namespace i_KurierUPS
 {

@@ -6,9 +6,6 @@ using System.Windows.Forms;
 using System.Data.OleDb;
 using System.Data.SqlClient;
 using Telerik.WinControls.UI;
-using Telerik.WinControls.UI.Export;
-using Telerik.WinControls.Data;
-using Pomocne.Operacje;
 
 namespace i_KurierUPS
 {
