@@ -14,7 +14,9 @@ namespace PomocnePDF
 		/// </summary>
 		public static void Wyswietl(string sPlik)
 		{
-			Process.Start(sPlik);
+			// Poza Windows plik otwiera xdg-open, który wybiera przeglądarkę ustawioną w systemie.
+			if (Environment.OSVersion.Platform == PlatformID.Unix) Process.Start("xdg-open", "\"" + sPlik + "\"");
+			else Process.Start(sPlik);
 		}
 
 		/// <summary>
