@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using System.Net;
 using System.Net.Sockets;
 using System.Windows.Forms;
@@ -80,10 +82,11 @@ namespace i_KurierUPS.Tests
 					foreach (Form f in Application.OpenForms)
 					{
 						if (!f.Modal) continue;
-						string tekst = f.Text;
-						foreach (Control c in f.Controls) tekst += "|" + c.Text;
-						widziane.Add(tekst);
-						f.DialogResult = odpowiedz;
+						// Mono's message box keeps its text in a private field and has a button per answer.
+						FieldInfo pole = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+						widziane.Add(f.Text + "|" + (pole != null ? pole.GetValue(f) : ""));
+						Button przycisk = f.Controls.OfType<Button>().FirstOrDefault(b => b.DialogResult == odpowiedz);
+						if (przycisk != null) przycisk.PerformClick(); else f.DialogResult = odpowiedz;
 						break;
 					}
 				};
