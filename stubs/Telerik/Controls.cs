@@ -110,7 +110,8 @@ namespace Telerik.WinControls.UI
 			get { return base.Value; }
 			set { base.Value = Math.Max(Minimum, Math.Min(Maximum, value)); }
 		}
-		public HorizontalAlignment TextAlignment { get { return TextAlign; } set { TextAlign = value; } }
+		// Mono's NumericUpDown draws right-aligned text out of sight, so the alignment is only kept.
+		public HorizontalAlignment TextAlignment { get; set; }
 	}
 
 	/// <summary>Numeric box: Value is a decimal shown with Mask ("N2"; none = whole number) in the current culture.</summary>

@@ -2,6 +2,7 @@
 // DataGridView (the control's only child). Row 0 of the inner grid is Telerik's "new row"
 // (RowIndex -1); the rows after it are the bound DataTable's rows (RowIndex = row - 1).
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Data;
@@ -46,19 +47,24 @@ namespace Telerik.WinControls.UI
 		public string DisplayMember { get { return dm; } set { dm = value ?? ""; Fill(); } }
 		internal void Fill()
 		{
-			var items = ((DataGridViewComboBoxColumn)Col).Items;
-			items.Clear();
+			var nowe = new List<string>();
 			var list = ds is IListSource ? ((IListSource)ds).GetList() : ds as System.Collections.IList;
 			if (list != null)
-				foreach (object o in list) Add(Convert.ToString(RadDropDownList.Member(o, dm)));
+				foreach (object o in list) Add(nowe, Convert.ToString(RadDropDownList.Member(o, dm)));
 			// Values already in the grid stay valid even when the list lacks them.
 			if (Col.DataGridView != null)
-				foreach (DataGridViewRow r in Col.DataGridView.Rows) Add(r.Cells[Col.Index].Value as string);
-		}
-		void Add(string s)
-		{
+				foreach (DataGridViewRow r in Col.DataGridView.Rows) Add(nowe, r.Cells[Col.Index].Value as string);
 			var items = ((DataGridViewComboBoxColumn)Col).Items;
-			if (!string.IsNullOrEmpty(s) && !items.Contains(s)) items.Add(s);
+			if (items.Cast<object>().Select(Convert.ToString).SequenceEqual(nowe)) return;
+			// Mono's combo editor fails when its items change under it, so an open one is closed first.
+			var g = Col.DataGridView;
+			if (g != null && g.IsCurrentCellInEditMode && g.CurrentCell.ColumnIndex == Col.Index) g.EndEdit();
+			items.Clear();
+			foreach (string s in nowe) items.Add(s);
+		}
+		static void Add(List<string> nowe, string s)
+		{
+			if (!string.IsNullOrEmpty(s) && !nowe.Contains(s)) nowe.Add(s);
 		}
 	}
 
@@ -206,6 +212,8 @@ namespace Telerik.WinControls.UI
 			Grid.CellEndEdit += (s, e) => Raise(() => EndEdit(e.RowIndex, e.ColumnIndex));
 			Grid.CurrentCellChanged += (s, e) => CurrentChanged();
 			Grid.PreviewKeyDown += (s, e) => OnPreviewKeyDown(e);
+			// Enter on the new row commits it, also when there is no other row to move to.
+			Grid.KeyDown += (s, e) => { if (e.KeyCode == Keys.Enter && curRow == 0 && !quiet) CommitNewRow(); };
 			Controls.Add(Grid);
 		}
 
