@@ -84,7 +84,8 @@ namespace i_KurierUPS.Tests
 			db.DodajUzytkownika(new DB_UPS_Uzytkownicy.Uzytkownik { iduser = 2, Username = "anna", Password = "tajne", AccessLicenseNumber = "LIC1", ShipperNumber = "A1B2C3", ShipperName = "Sklep Anny", AttentionName = "Anna" }, conStr);
 			int id = (int)db.DajUzytkownikow(conStr).Select("Username = 'anna'").Single()["id"];
 
-			_IdentyfikacjaUPS ident = new _IdentyfikacjaUPS(conStr, id);
+			_IdentyfikacjaUPS ident = null;
+			Assert.Empty(Dialogi.Zamykaj(() => ident = new _IdentyfikacjaUPS(conStr, id)));
 
 			Assert.Equal(id, ident.ID);
 			Assert.Equal("tajne", ident.Password);
@@ -103,7 +104,9 @@ namespace i_KurierUPS.Tests
 
 			Assert.True(new UPS_Przesylka().Dodaj(conStr, 10, 1, "Jan Nowak, Kraków", "Magazyn, Warszawa", "<a/>", "<b/>", "11", "02", 50m, 12.5m, "NR3", "", "", 2, 4m, true, false, true, false, false, ""));
 			UPS_Przesylka prz = new UPS_Przesylka();
-			Assert.True(prz.Pobierz(conStr, "NR3"));
+			bool bJest = false;
+			Assert.Empty(Dialogi.Zamykaj(() => bJest = prz.Pobierz(conStr, "NR3")));
+			Assert.True(bJest);
 			Assert.Equal(id2 + 1, prz.IDPrzesylki);
 			Assert.False(new UPS_Przesylka().Pobierz(conStr, "BRAK"));
 		}
@@ -116,7 +119,9 @@ namespace i_KurierUPS.Tests
 			Assert.True(new UPS_Paczka(id).Dodaj(conStr, 1, "1Z0001", etykieta));
 
 			UPS_Paczka p = new UPS_Paczka(id);
-			Assert.True(p.Pobierz(conStr, 1));
+			bool bJest = false;
+			Assert.Empty(Dialogi.Zamykaj(() => bJest = p.Pobierz(conStr, 1)));
+			Assert.True(bJest);
 
 			Assert.Equal(1, p.LP);
 			Assert.Equal("1Z0001", p.NrMonitorowania);

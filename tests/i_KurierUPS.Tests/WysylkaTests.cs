@@ -51,7 +51,8 @@ namespace i_KurierUPS.Tests
 			Properties.Settings.Default.CzyInformowacONumerzePrzesylki = false;
 			Properties.Settings.Default.DomyslnaDrukarkaEtykiet = new PrinterSettings { PrinterName = "Etykiety", Copies = 1 }.ToXML();
 			string katalogPdf = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF");
-			int wydrukiPrzed = Directory.Exists(katalogPdf) ? Directory.GetFiles(katalogPdf).Length : 0;
+			Func<int> wydruki = () => Directory.Exists(katalogPdf) ? Directory.GetFiles(katalogPdf).Length : 0;
+			int wydrukiPrzed = wydruki();
 			_DaneWysylkiUPS d = Dane(Konto("haslo"));
 			bool bWynik = false;
 
@@ -67,8 +68,8 @@ namespace i_KurierUPS.Tests
 			Assert.Equal(d.sNrMonitorowania, paczki.Rows[0]["NrMonitorowania"]);
 			Assert.NotEqual(paczki.Rows[0]["NrMonitorowania"], paczki.Rows[1]["NrMonitorowania"]);
 			Assert.All(paczki.Rows.Cast<DataRow>(), r => Assert.Equal("GIF8", Encoding.ASCII.GetString((byte[])r["Etykieta"], 0, 4)));
-			for (int i = 0; i < 100 && Directory.GetFiles(katalogPdf).Length == wydrukiPrzed; i++) Thread.Sleep(200);
-			Assert.Equal(wydrukiPrzed + 1, Directory.GetFiles(katalogPdf).Length);
+			for (int i = 0; i < 100 && wydruki() == wydrukiPrzed; i++) Thread.Sleep(200);
+			Assert.Equal(wydrukiPrzed + 1, wydruki());
 		}
 
 		[Fact]
