@@ -108,6 +108,7 @@ namespace i_KurierUPS.Tests
 			Assert.Empty(Dialogi.Zamykaj(() => bJest = prz.Pobierz(conStr, "NR3")));
 			Assert.True(bJest);
 			Assert.Equal(id2 + 1, prz.IDPrzesylki);
+			Assert.Equal("Jan Nowak, Kraków", Pomocne.Pomocne.Result("SELECT PrzesylkaDo FROM __UPS_Przesylki WHERE NrPrzesylki = 'NR3'", null, conStr).Rows[0][0]);
 			Assert.False(new UPS_Przesylka().Pobierz(conStr, "BRAK"));
 		}
 

@@ -70,6 +70,9 @@ namespace i_KurierUPS.Tests
 			Assert.All(paczki.Rows.Cast<DataRow>(), r => Assert.Equal("GIF8", Encoding.ASCII.GetString((byte[])r["Etykieta"], 0, 4)));
 			for (int i = 0; i < 100 && wydruki() == wydrukiPrzed; i++) Thread.Sleep(200);
 			Assert.Equal(wydrukiPrzed + 1, wydruki());
+			bool bJest = false;
+			Assert.Empty(Dialogi.Zamykaj(() => bJest = new UPS_Przesylka().Pobierz(st.ConStr, d.sNrMonitorowania)));
+			Assert.True(bJest);
 		}
 
 		[Fact]
