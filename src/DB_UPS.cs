@@ -9,8 +9,8 @@ namespace i_KurierUPS
     public class DB_UPS
     {
         /// <summary>
-        /// Always returns false, even when the labels were shown. Errors are reported in a message
-        /// box and never thrown.
+        /// Returns true when the labels were shown. Errors are reported in a message box and never
+        /// thrown.
         /// </summary>
         public static bool PokazEtykiety(string sConStr, int id_przesylki)
         {
@@ -25,6 +25,7 @@ namespace i_KurierUPS
                 {
                     string sTwPlikPdf = UtworzPdfZGIF(_Etykiety, false);
                     PomocnePDF.PDF.Wyswietl(sTwPlikPdf);
+                    b = true;
                 }
             }
             catch (Exception ex)
@@ -35,7 +36,7 @@ namespace i_KurierUPS
         }
         /// <summary>
         /// Same flow as PokazEtykiety, but the PDF goes to the printer set as
-        /// DomyslnaDrukarkaEtykiet. Also always returns false.
+        /// DomyslnaDrukarkaEtykiet; returns true when it was printed.
         /// </summary>
         public static bool WydrukEtykiety(string sConStr, int id_przesylki)
         {
@@ -48,6 +49,7 @@ namespace i_KurierUPS
                 {
                     string sTwPlikPdf = UtworzPdfZGIF(_Etykiety, false);
                     PomocnePDF.PDF.Drukuj(sTwPlikPdf, Properties.Settings.Default.DomyslnaDrukarkaEtykiet.ToPrinterSettings());
+                    b = true;
                 }
             }
             catch (Exception ex)

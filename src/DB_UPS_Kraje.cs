@@ -32,8 +32,7 @@ namespace i_KurierUPS
         }
 
         /// <summary>
-        /// Unlike the insert and update methods, this has no try/catch, so connection and query
-        /// errors reach the caller.
+        /// Connection and query errors reach the caller, as in the insert and update methods.
         /// </summary>
         public List<ListDef> ZwrocListeKrajow(string sConStr)
         {
@@ -68,7 +67,7 @@ namespace i_KurierUPS
         }
 
         /// <summary>
-        /// Any failure is swallowed, so the caller cannot tell whether the country was saved.
+        /// Any failure is thrown on to the caller.
         /// </summary>
         public void DodajKraj(string sConStr, Kraj kraj)
         {
@@ -114,12 +113,13 @@ namespace i_KurierUPS
             }
             catch (System.Exception)
             {
+                throw;
             }
         }
 
         /// <summary>
         /// Updates the row matching kraj.id; an id with no row changes nothing and raises no error.
-        /// Failures are swallowed as in DodajKraj.
+        /// Failures are thrown on as in DodajKraj.
         /// </summary>
         public void AktualizujKraj(string sConStr, Kraj kraj)
         {
@@ -169,6 +169,7 @@ namespace i_KurierUPS
             }
             catch (System.Exception)
             {
+                throw;
             }
         }
     }

@@ -12,8 +12,8 @@ namespace i_KurierUPS
     public class UPS_Przesylka
     {
         /// <summary>
-        /// Error text collected by the first Dodaj overload; it is appended to and never cleared,
-        /// so it keeps messages from earlier calls on the same instance.
+        /// Error text collected by the Dodaj overloads; it is appended to and never cleared, so it
+        /// keeps messages from earlier calls on the same instance.
         /// </summary>
         public string sSlad = "";
         private int _id_przesylki;
@@ -180,9 +180,9 @@ namespace i_KurierUPS
 
 
         /// <summary>
-        /// Inserts a shipment that also stores PrzesylkaDo and WysylkaZ and returns true when no
-        /// exception was thrown. id_wz is accepted but never written, the new identity is not
-        /// returned, and any failure yields false with no message.
+        /// Inserts a shipment that also stores id_wz, PrzesylkaDo and WysylkaZ and returns true when
+        /// no exception was thrown. The new identity is not returned; a failure yields false and
+        /// its message goes into sSlad.
         /// </summary>
         public bool Dodaj(string sConStr, int id_wz, int id_u, string sPrzesylkaDo, string sWysylkaZ, string sSender, string sReceiver, string sTypUslugi, string sTypOpakowania, decimal dDeklarowanaWartosc, decimal dKwotaPobrania, string sNrPrzesylki, string sNrReferencyjny1, string sNrReferencyjny2, int iIlePaczek, decimal dWaga, bool bCzyPowiadomienieEmail, bool bCzyPotwierdzenieDoreczenia, bool bCzyCOD, bool bCzyDostarczanieWSoboty, bool bCzyZwrotDokumentu, String sPlatnik)
         {
@@ -202,7 +202,11 @@ namespace i_KurierUPS
                         cmd.Connection = conn;
                         // Parameter names do not follow column order: @P3 and @P4 hold PrzesylkaDo
                         // and WysylkaZ, and @P3a and @P4a hold the XML sender and receiver.
-                        cmd.CommandText = @"INSERT INTO [__UPS_Przesylki](id_user, PrzesylkaDo, WysylkaZ, Sender, Receiver, TypUslugi, TypOpakowania, DeklarowanaWartosc, KwotaPobrania, NrPrzesylki, NrReferencyjny1, NrReferencyjny2, IlePaczek, Waga, CzyPowiadomienieEmail, CzyPotwierdzenieDoreczenia, CzyCOD, CzyDostarczanieWSoboty,CzyZwrotDokumentu, Platnik) VALUES(@P2,@P3,@P4,@P3a,@P4a,@P5,@P6,@P7,@P8,@P9,@P10,@P11,@P12,@P13,@P14,@P15,@P16,@P17,@P18,@P19)";
+                        cmd.CommandText = @"INSERT INTO [__UPS_Przesylki](id_wz, id_user, PrzesylkaDo, WysylkaZ, Sender, Receiver, TypUslugi, TypOpakowania, DeklarowanaWartosc, KwotaPobrania, NrPrzesylki, NrReferencyjny1, NrReferencyjny2, IlePaczek, Waga, CzyPowiadomienieEmail, CzyPotwierdzenieDoreczenia, CzyCOD, CzyDostarczanieWSoboty,CzyZwrotDokumentu, Platnik) VALUES(@P1,@P2,@P3,@P4,@P3a,@P4a,@P5,@P6,@P7,@P8,@P9,@P10,@P11,@P12,@P13,@P14,@P15,@P16,@P17,@P18,@P19)";
+
+                        SqlParameter prm1 = new SqlParameter("@P1", SqlDbType.Int); prm1.Direction = ParameterDirection.Input;
+                        prm1.Value = id_wz;
+                        cmd.Parameters.Add(prm1);
 
                         SqlParameter prm2 = new SqlParameter("@P2", SqlDbType.Int); prm2.Direction = ParameterDirection.Input;
                         prm2.Value = id_u;
@@ -295,8 +299,9 @@ namespace i_KurierUPS
                     }
                 }
             }
-            catch
+            catch (System.Exception ex)
             {
+                sSlad += string.Format("{0}:{1}", "Błąd aktualizacji danych", ex.Message);
             }
 
             return rResult;
@@ -341,17 +346,15 @@ namespace i_KurierUPS
                             if (dr.Read())
                             {
                                 _id_przesylki = int.Parse(dr["id_przesylki"].ToString());
-                                // The direct string casts throw InvalidCastException when a column
-                                // is NULL; the catch below then shows the message and returns
-                                // false, leaving fields already assigned in place.
-                                _PrzesylkaDo = (string)dr["PrzesylkaDo"];
-                                _WysylkaZ = (string)dr["WysylkaZ"];
-                                _TypUslugi = (string)dr["TypUslugi"];
-                                _TypOpakowania = (string)dr["TypOpakowania"];
-                                _NrPrzesylki = (string)dr["NrPrzesylki"];
-                                _NrReferencyjny1 = (string)dr["NrReferencyjny1"];
-                                _NrReferencyjny2 = (string)dr["NrReferencyjny2"];
-                                _Platnik = (string)dr["Platnik"];
+                                // A NULL text column is read as null.
+                                _PrzesylkaDo = dr["PrzesylkaDo"] as string;
+                                _WysylkaZ = dr["WysylkaZ"] as string;
+                                _TypUslugi = dr["TypUslugi"] as string;
+                                _TypOpakowania = dr["TypOpakowania"] as string;
+                                _NrPrzesylki = dr["NrPrzesylki"] as string;
+                                _NrReferencyjny1 = dr["NrReferencyjny1"] as string;
+                                _NrReferencyjny2 = dr["NrReferencyjny2"] as string;
+                                _Platnik = dr["Platnik"] as string;
                                 _dDeklarowanaWartosc = decimal.Parse(dr["DeklarowanaWartosc"].ToString());
                                 _dKwotaPobrania = decimal.Parse(dr["KwotaPobrania"].ToString());
                                 _Waga = decimal.Parse(dr["Waga"].ToString());

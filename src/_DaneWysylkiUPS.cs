@@ -78,8 +78,7 @@ namespace i_KurierUPS
             Uslugi = new _UslugiUPS();
             Platnik = new _PlatnikUPS();
             Paczki = new _PaczkiUPS();
-            // A null setting leaves the reference null. Wyslij tolerates a null first reference
-            // but not a null second one.
+            // A null setting leaves the reference null, which Wyslij tolerates.
             if (Properties.Settings.Default.Referencje_NrReferencyjny1_Tekst != null)
             {
                 NrReferencyjny1 = (string)Properties.Settings.Default.Referencje_NrReferencyjny1_Tekst;    
@@ -360,11 +359,10 @@ namespace i_KurierUPS
 
                 s.ShipmentServiceOptions = shso;
 
-                // The array has room for 20 packages. Only the first iIlePackTmp slots are filled,
-                // and the unfilled slots stay null. A count above 20 makes the SetValue call below
-                // throw.
+                // The array has room for 20 packages, or for all of them when there are more. Only
+                // the first iIlePackTmp slots are filled, and the unfilled slots stay null.
                 i_KurierUPS.ShipWebReference.PackageType[] pkgArr = 
-                  new i_KurierUPS.ShipWebReference.PackageType[20];
+                  new i_KurierUPS.ShipWebReference.PackageType[Math.Max(20, Paczki.IlePaczek)];
                 //Section 910
                 int iIlePackTmp = Paczki.IlePaczek == 0 ? 1 : Paczki.IlePaczek;
                 i_KurierUPS.ShipWebReference.PackageType pkgi =
@@ -450,9 +448,7 @@ namespace i_KurierUPS
                 }
 
                 i_KurierUPS.ShipWebReference.ReferenceNumberType rn1 = new i_KurierUPS.ShipWebReference.ReferenceNumberType();
-                // Unlike the first reference, this one has no null guard. A null NrReferencyjny2
-                // throws here, before anything is sent.
-                if (NrReferencyjny2.Length > 0)
+                if ((NrReferencyjny2 ?? "").Length > 0)
                 {
                     rn1.Value = NrReferencyjny2;
                     arRef.SetValue(rn1, 1);
@@ -545,10 +541,11 @@ namespace i_KurierUPS
                         Uslugi.KodUslugi,
                         Paczki.TypOpakowania,
                         Paczki.Wartosc,
-                        ((Uslugi.KwotaPobrania != null) ? decimal.Parse(Uslugi.KwotaPobrania) : 0.0m),
+                        (!string.IsNullOrEmpty(Uslugi.KwotaPobrania) ? decimal.Parse(Uslugi.KwotaPobrania) : 0.0m),
                         sNrMonitorowania,
-                        NrReferencyjny1,
-                        NrReferencyjny2,
+                        // SqlClient refuses a parameter whose value is null, so a missing reference is saved as "".
+                        NrReferencyjny1 ?? "",
+                        NrReferencyjny2 ?? "",
                         Paczki.IlePaczek,
                         Paczki.Waga,
                         Uslugi.PowiadomienieMail,
@@ -660,9 +657,8 @@ namespace i_KurierUPS
             bool bReturn = true;
             string sBlad = "";
 
-            // int.Parse rejects amounts with decimals or a null value by throwing, so the non-zero
-            // check only works for whole-number amounts.
-            if (Uslugi.COD && (int.Parse(Uslugi.KwotaPobrania) == 0))
+            // decimal.Parse throws on a null or non-numeric amount.
+            if (Uslugi.COD && (decimal.Parse(Uslugi.KwotaPobrania) == 0))
             {
                 bReturn = false;
                 sBlad += "Wartość pobrania nie może być równa 0!\n";

@@ -38,6 +38,9 @@ namespace i_KurierUPS
                 radMaskedWysokosc.Value = oPaczka.Wysokosc;
                 radMaskedDlugosc.Value = oPaczka.Dlugosc;
                 radMaskedWagaWymiarowa.Value = oPaczka.WagaWymiarowa;
+                radCBWymiary.Checked = oPaczka.PodanoWymiary;
+                radCheckDuza.Checked = oPaczka.Duza;
+                radCheckDodatkowa.Checked = oPaczka.DodatkowaObsluga;
             }
         }
 
@@ -60,12 +63,12 @@ namespace i_KurierUPS
             }
             // The pallet count is read only for "Paleta" and the flags only for "Moje opakowanie".
             // Other types leave them at their defaults.
-            if (radDDLOpakowania.SelectedItem.Text == "Paleta")
+            if (radDDLOpakowania.SelectedItem != null && radDDLOpakowania.SelectedItem.Text == "Paleta")
             {
                 
-                oPaczka.IleSztukNaPalecie = int.Parse(radMaskedSztukiNaPalecie.Value.ToString());                
+                oPaczka.IleSztukNaPalecie = Convert.ToInt32(radMaskedSztukiNaPalecie.Value);                
             }
-            else if (radDDLOpakowania.SelectedItem.Text == "Moje opakowanie")
+            else if (radDDLOpakowania.SelectedItem != null && radDDLOpakowania.SelectedItem.Text == "Moje opakowanie")
             {
                 oPaczka.Duza = radCheckDuza.Checked;
                 oPaczka.DodatkowaObsluga = radCheckDodatkowa.Checked;

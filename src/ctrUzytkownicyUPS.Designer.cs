@@ -105,13 +105,13 @@ namespace i_KurierUPS
 
                 user.id = int.Parse(e.Row.Cells["id"].Value.ToString());
 
-                user.Username = e.Row.Cells["Username"].Value.ToString();
-                user.Password = e.Row.Cells["Password"].Value.ToString();
-                user.AccessLicenseNumber = e.Row.Cells["AccessLicenseNumber"].Value.ToString();
-                user.ShipperNumber = e.Row.Cells["ShipperNumber"].Value.ToString();
-                user.ShipperName = e.Row.Cells["ShipperName"].Value.ToString();
-                user.AttentionName = e.Row.Cells["AttentionName"].Value.ToString();
-                user.iduser = UPS.OddajIdUz(lista, e.Row.Cells["Nazwa"].Value.ToString());
+                user.Username = Convert.ToString(e.Row.Cells["Username"].Value);
+                user.Password = Convert.ToString(e.Row.Cells["Password"].Value);
+                user.AccessLicenseNumber = Convert.ToString(e.Row.Cells["AccessLicenseNumber"].Value);
+                user.ShipperNumber = Convert.ToString(e.Row.Cells["ShipperNumber"].Value);
+                user.ShipperName = Convert.ToString(e.Row.Cells["ShipperName"].Value);
+                user.AttentionName = Convert.ToString(e.Row.Cells["AttentionName"].Value);
+                user.iduser = UPS.OddajIdUz(lista, Convert.ToString(e.Row.Cells["Nazwa"].Value));
 
                 UPS.AktualizujUzytkownika(user, sConStr);
             }

@@ -102,13 +102,15 @@ namespace i_KurierUPS.Tests
 			Assert.True(id1 > 0);
 			Assert.Equal(id1 + 1, id2);
 
-			Assert.True(new UPS_Przesylka().Dodaj(conStr, 10, 1, "Jan Nowak, Kraków", "Magazyn, Warszawa", "<a/>", "<b/>", "11", "02", 50m, 12.5m, "NR3", "", "", 2, 4m, true, false, true, false, false, ""));
+			Assert.True(new UPS_Przesylka().Dodaj(conStr, 10, 1, "Jan Nowak, Kraków", "Magazyn, Warszawa", "<a/>", "<b/>", "11", "02", 50m, 12.5m, "NR3", "", null, 2, 4m, true, false, true, false, false, ""));
 			UPS_Przesylka prz = new UPS_Przesylka();
 			bool bJest = false;
 			Assert.Empty(Dialogi.Zamykaj(() => bJest = prz.Pobierz(conStr, "NR3")));
 			Assert.True(bJest);
 			Assert.Equal(id2 + 1, prz.IDPrzesylki);
-			Assert.Equal("Jan Nowak, Kraków", Pomocne.Pomocne.Result("SELECT PrzesylkaDo FROM __UPS_Przesylki WHERE NrPrzesylki = 'NR3'", null, conStr).Rows[0][0]);
+			DataRow zapisana = Pomocne.Pomocne.Result("SELECT PrzesylkaDo, id_wz FROM __UPS_Przesylki WHERE NrPrzesylki = 'NR3'", null, conStr).Rows[0];
+			Assert.Equal("Jan Nowak, Kraków", zapisana["PrzesylkaDo"]);
+			Assert.Equal(10, zapisana["id_wz"]);
 			Assert.False(new UPS_Przesylka().Pobierz(conStr, "BRAK"));
 		}
 

@@ -207,10 +207,8 @@ namespace i_KurierUPS.Tests
 			ctrPaczkiUPS ctr = Paczki(out f);
 			using (f)
 			{
-				ctr.UstawPaczke = new _PaczkiUPS("02", 5m, 0m, 10m) { IlePaczek = 1, IleSztukNaPalecie = 7 };
-				RadCheckBox duza = Na<RadCheckBox>(ctr, c => c.Text == "Duża paczka");
-				Assert.True(duza.Enabled);
-				duza.Checked = true;
+				ctr.UstawPaczke = new _PaczkiUPS("02", 5m, 0m, 10m, true, false) { IlePaczek = 1, IleSztukNaPalecie = 7, PodanoWymiary = true, Dlugosc = 40m };
+				Assert.True(Na<RadCheckBox>(ctr, c => c.Text == "Duża paczka").Enabled);
 				Na<RadCheckBox>(ctr, c => c.Text == "Dodatkowa obsługa").Checked = true;
 
 				_PaczkiUPS p = ctr.ZwrocPaczke();
@@ -218,6 +216,24 @@ namespace i_KurierUPS.Tests
 				Assert.True(p.Duza);
 				Assert.True(p.DodatkowaObsluga);
 				Assert.Equal(0, p.IleSztukNaPalecie);
+				Assert.True(p.PodanoWymiary);
+				Assert.Equal(40m, p.Dlugosc);
+			}
+		}
+
+		[Fact]
+		public void PaczkiPoNieudanymZasileniuListyZwracajaPaczkeBezTypu()
+		{
+			ctrPaczkiUPS ctr = new ctrPaczkiUPS();
+			ctr.UstawConnectionString = "Data Source=127.0.0.1,1;Initial Catalog=ups;User ID=sa;Password=x;Connect Timeout=1;";
+			ctr.ZasilDropTypOpakowania();
+			using (Pokaz(ctr))
+			{
+				ctr.UstawPaczke = new _PaczkiUPS("02", 5m, 0m, 10m) { IlePaczek = 1 };
+				_PaczkiUPS p = ctr.ZwrocPaczke();
+
+				Assert.Equal("", p.TypOpakowania);
+				Assert.Equal(5m, p.Waga);
 			}
 		}
 	}

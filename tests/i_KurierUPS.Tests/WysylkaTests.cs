@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Drawing.Printing;
 using System.IO;
@@ -38,6 +39,28 @@ namespace i_KurierUPS.Tests
 			return d;
 		}
 
+		// Runs akcja with a PDF viewer (xdg-open first on PATH) that copies the file it opens to the path returned.
+		static string ZPrzegladarka(Action akcja)
+		{
+			string katalog = Path.Combine(Path.GetTempPath(), "przegladarka_" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(katalog);
+			string kopia = Path.Combine(katalog, "otwarty.pdf");
+			File.WriteAllText(Path.Combine(katalog, "xdg-open"), "#!/bin/sh\ncp \"$1\" " + kopia + "\n");
+			System.Diagnostics.Process.Start("chmod", "+x " + Path.Combine(katalog, "xdg-open")).WaitForExit();
+			string sciezka = Environment.GetEnvironmentVariable("PATH");
+			Environment.SetEnvironmentVariable("PATH", katalog + ":" + sciezka);
+			try
+			{
+				akcja();
+				for (int i = 0; i < 50 && !File.Exists(kopia); i++) Thread.Sleep(100);
+			}
+			finally
+			{
+				Environment.SetEnvironmentVariable("PATH", sciezka);
+			}
+			return kopia;
+		}
+
 		static int Liczba(string conStr, string tabela)
 		{
 			return Pomocne.Pomocne.Result("SELECT id_przesylki FROM " + tabela, null, conStr).Rows.Count;
@@ -54,6 +77,8 @@ namespace i_KurierUPS.Tests
 			Func<int> wydruki = () => Directory.Exists(katalogPdf) ? Directory.GetFiles(katalogPdf).Length : 0;
 			int wydrukiPrzed = wydruki();
 			_DaneWysylkiUPS d = Dane(Konto("haslo"));
+			d.NrReferencyjny2 = null;
+			d.Uslugi.KwotaPobrania = "";
 			bool bWynik = false;
 
 			var dialogi = Dialogi.Zamykaj(() => bWynik = d.Wyslij(st.ConStr));
@@ -76,7 +101,7 @@ namespace i_KurierUPS.Tests
 		}
 
 		[Fact]
-		public void PobranieZZerowaKwotaOdrzucaWalidacja()
+		public void PobranieZZerowaKwotaOdrzuconeZGroszamiWyslane()
 		{
 			_DaneWysylkiUPS d = Dane(Konto("haslo"));
 			d.Uslugi.COD = true;
@@ -90,6 +115,17 @@ namespace i_KurierUPS.Tests
 			Assert.StartsWith("Nie wypełniono wymaganych pól", Assert.Single(dialogi));
 			Assert.Null(d.sNrMonitorowania);
 			Assert.Equal(przed, Liczba(st.ConStr, "__UPS_Przesylki"));
+
+			Properties.Settings.Default.CzyPytacoWydrukWydrukPrzesylkiPoZapisie = false;
+			Properties.Settings.Default.CzyWydrukPrzesylkiPoZapisie = false;
+			Properties.Settings.Default.CzyInformowacONumerzePrzesylki = false;
+			d.Uslugi.KwotaPobrania = 150.5m.ToString();
+			string kopia = ZPrzegladarka(() => dialogi = Dialogi.Zamykaj(() => bWynik = d.Wyslij(st.ConStr)));
+
+			Assert.Empty(dialogi);
+			Assert.True(bWynik);
+			Assert.True(File.Exists(kopia));
+			Assert.Equal(150.5m, Pomocne.Pomocne.Result("SELECT KwotaPobrania FROM __UPS_Przesylki WHERE id_przesylki = " + d.id_przesylki, null, st.ConStr).Rows[0][0]);
 		}
 
 		[Fact]
@@ -113,24 +149,13 @@ namespace i_KurierUPS.Tests
 			byte[] gif = Convert.FromBase64String("R0lGODlhAQABAIAAAAAAAP///yH5BAEAAAAALAAAAAABAAEAAAIBRAA7");
 			new UPS_Paczka(id).Dodaj(st.ConStr, 1, "1ZA", gif);
 			new UPS_Paczka(id).Dodaj(st.ConStr, 2, "1ZB", gif);
-			string katalog = Path.Combine(Path.GetTempPath(), "przegladarka_" + Guid.NewGuid().ToString("N"));
-			Directory.CreateDirectory(katalog);
-			string kopia = Path.Combine(katalog, "otwarty.pdf");
-			File.WriteAllText(Path.Combine(katalog, "xdg-open"), "#!/bin/sh\ncp \"$1\" " + kopia + "\n");
-			System.Diagnostics.Process.Start("chmod", "+x " + Path.Combine(katalog, "xdg-open")).WaitForExit();
-			string sciezka = Environment.GetEnvironmentVariable("PATH");
-			Environment.SetEnvironmentVariable("PATH", katalog + ":" + sciezka);
-			try
-			{
-				var dialogi = Dialogi.Zamykaj(() => DB_UPS.PokazEtykiety(st.ConStr, id));
-				Assert.Empty(dialogi);
-				for (int i = 0; i < 50 && !File.Exists(kopia); i++) Thread.Sleep(100);
-			}
-			finally
-			{
-				Environment.SetEnvironmentVariable("PATH", sciezka);
-			}
+			bool bPokazane = false;
+			List<string> dialogi = null;
 
+			string kopia = ZPrzegladarka(() => dialogi = Dialogi.Zamykaj(() => bPokazane = DB_UPS.PokazEtykiety(st.ConStr, id)));
+
+			Assert.Empty(dialogi);
+			Assert.True(bPokazane);
 			Assert.Equal(2, new iTextSharp.text.pdf.PdfReader(kopia).NumberOfPages);
 		}
 	}
