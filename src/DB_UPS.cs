@@ -105,23 +105,26 @@ namespace i_KurierUPS
             // The 288x144 size passed to the constructor is replaced here, so every page is
             // landscape A4 with 40pt margins.
             document.SetPageSize(iTextSharp.text.PageSize.A4.Rotate());
-            iTextSharp.text.pdf.PdfWriter.GetInstance(document, new FileStream(sTwPlikPdf, System.IO.FileMode.OpenOrCreate));
-            document.Open();
-
-            for (int i = 0; i < _Etykiety.Count; i++)
+            using (FileStream fsPdf = new FileStream(sTwPlikPdf, System.IO.FileMode.OpenOrCreate))
             {
-                iTextSharp.text.Image imgGIF = iTextSharp.text.Image.GetInstance(_Etykiety[i]);
-                // Each label is turned a quarter-turn and then fitted to the full page size, so it
-                // keeps its aspect ratio.
-                imgGIF.RotationDegrees = -90;
-                imgGIF.SetDpi(600, 600);
-                imgGIF.ScaleToFit(document.PageSize.Width, document.PageSize.Height);
-                document.Add(imgGIF);
-            }
+                iTextSharp.text.pdf.PdfWriter.GetInstance(document, fsPdf);
+                document.Open();
 
-            // Closing the document also closes the file stream, so the PDF is complete before its
-            // path is returned.
-            document.Close();
+                for (int i = 0; i < _Etykiety.Count; i++)
+                {
+                    iTextSharp.text.Image imgGIF = iTextSharp.text.Image.GetInstance(_Etykiety[i]);
+                    // Each label is turned a quarter-turn and then fitted to the full page size, so it
+                    // keeps its aspect ratio.
+                    imgGIF.RotationDegrees = -90;
+                    imgGIF.SetDpi(600, 600);
+                    imgGIF.ScaleToFit(document.PageSize.Width, document.PageSize.Height);
+                    document.Add(imgGIF);
+                }
+
+                // Closing the document also closes the file stream, so the PDF is complete before its
+                // path is returned.
+                document.Close();
+            }
 
             return sTwPlikPdf;
         }
