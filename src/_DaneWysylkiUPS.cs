@@ -137,68 +137,47 @@ namespace i_KurierUPS
 
                 i_KurierUPS.ShipWebReference.UPSSecurityUsernameToken upssUsrNameToken;
 
-                // Section 710
                 i_KurierUPS.ShipWebReference.RequestType request;
 
-                // Section 720
                 svc = new i_KurierUPS.ShipWebReference.ShipService();
                 // Create ShipmentRequest
                 sr =new i_KurierUPS.ShipWebReference.ShipmentRequest();
 
-                // Section 730
                 upss =
                   new i_KurierUPS.ShipWebReference.UPSSecurity();
 
-                // Section 731       
                 upssSvcAccessToken =
                   new i_KurierUPS.ShipWebReference.UPSSecurityServiceAccessToken();
-                // Section 732
                 upssSvcAccessToken.AccessLicenseNumber = Identyfikacja.AccessLicenseNumber;
-                // Section 733
                 upss.ServiceAccessToken = upssSvcAccessToken;
 
-                // Section 734
                 upssUsrNameToken =
                   new i_KurierUPS.ShipWebReference.UPSSecurityUsernameToken();
-                // Section 735
                 upssUsrNameToken.Username = Identyfikacja.Username;
-                // Section 736
                 upssUsrNameToken.Password = Identyfikacja.Password;
-                // Section 737
 
                 upss.UsernameToken = upssUsrNameToken;
 
-                // Section 738
                 
                 svc.UPSSecurityValue = upss;
 
-                // Section 740
                 request = new i_KurierUPS.ShipWebReference.RequestType();
-                // Section 741
                 string[] requestOptions = new string[1];
-                // Section 742
                 requestOptions[0] = "nonvalidate";
-                // Section 743
                 request.RequestOption = requestOptions;
 
                 sr.Request = request;
 
-                // Section 750
-                // Section 751
                 i_KurierUPS.ShipWebReference.ShipmentType s;
                 s = new i_KurierUPS.ShipWebReference.ShipmentType();
 
-                // Section 752
                 i_KurierUPS.ShipWebReference.ShipperType shpr;
                 shpr = new i_KurierUPS.ShipWebReference.ShipperType();
-                // Section 753
                 shpr.Name = Identyfikacja.ShipperName;
                 shpr.ShipperNumber = Identyfikacja.ShipperNumber;
                 shpr.FaxNumber = Identyfikacja.ShipperFax;
-                // Section 756
                 shpr.EMailAddress = Identyfikacja.ShipperEmail;
 
-                // Section 758
                 i_KurierUPS.ShipWebReference.ShipAddressType shTA;
                 shTA = new i_KurierUPS.ShipWebReference.ShipAddressType();
                 // Adress
@@ -220,7 +199,6 @@ namespace i_KurierUPS
                 shpr.Name = ValidateUPSTekst(Identyfikacja.ShipperName, 35);
                 s.Shipper = shpr;
 
-                // Section 759
                 i_KurierUPS.ShipWebReference.ShipFromType shfr;
                 shfr = new i_KurierUPS.ShipWebReference.ShipFromType();
                 i_KurierUPS.ShipWebReference.ShipAddressType shfrTA;
@@ -233,10 +211,8 @@ namespace i_KurierUPS
                 shfrTA.StateProvinceCode = "";
                 shfrTA.CountryCode = Nadawca.CountryCode;
                 shfr.Address = shfrTA;
-                // Section 760
                 shfr.AttentionName = ValidateUPSTekst(Nadawca.Contact, 35);
                 shfr.Name = ValidateUPSTekst(Nadawca.Name, 35);
-                // Section 761
                 if (Nadawca.Phone.Length > 0)
                 {
                     i_KurierUPS.ShipWebReference.ShipPhoneType shfrUPSPhone;
@@ -248,32 +224,25 @@ namespace i_KurierUPS
                 }                
                 s.ShipFrom = shfr;
 
-                // Section 762
                 i_KurierUPS.ShipWebReference.ShipToType shto;
                 shto = new i_KurierUPS.ShipWebReference.ShipToType();
                 i_KurierUPS.ShipWebReference.ShipToAddressType shtoTA;
                 shtoTA = new i_KurierUPS.ShipWebReference.ShipToAddressType();
 
-                // Section 769
                 string[] lnOA = new string[3];
                 lnOA[0] = ValidateUPSTekst(Odbiorca.Adres1, 35);
                 lnOA[1] = ValidateUPSTekst(Odbiorca.Adres2, 35);
                 lnOA[2] = ValidateUPSTekst(Odbiorca.Adres3, 35);
                 shtoTA.AddressLine = lnOA;
-                // Section 770
                 shtoTA.City = ValidateUPSTekst(Odbiorca.City, 30);
                 shtoTA.PostalCode = Odbiorca.ZipCode.Replace("-", "");
                 shtoTA.StateProvinceCode = "";
-                // Section 771
                 shtoTA.CountryCode = Odbiorca.CountryCode;
-                // Section 772
                 shto.Address = shtoTA;
-                // Section 773
                 shto.AttentionName = ValidateUPSTekst(Odbiorca.Contact, 35);
                 shto.Name = ValidateUPSTekst(Odbiorca.Name, 35);
 
                 shto.EMailAddress = Odbiorca.Email;
-                // Section 778
                 if ((Odbiorca.Phone ?? "").Length > 1)
                 {
                     i_KurierUPS.ShipWebReference.ShipPhoneType shtoUPSPhone;
@@ -285,10 +254,8 @@ namespace i_KurierUPS
                 }
                 s.ShipTo = shto;
                     
-                // Section 781
                 i_KurierUPS.ShipWebReference.ServiceType sv =
                   new i_KurierUPS.ShipWebReference.ServiceType();
-                // Section 782
                 sv.Code =  Uslugi.KodUslugi;
                 s.Service = sv;
                     
@@ -296,29 +263,23 @@ namespace i_KurierUPS
                 shso =
                   new i_KurierUPS.ShipWebReference.ShipmentTypeShipmentServiceOptions();
 
-                // Section 790
                 if (Uslugi.PowiadomienieMail)
                 {
                     i_KurierUPS.ShipWebReference.NotificationType[] notArr = new i_KurierUPS.ShipWebReference.NotificationType[1];
                     i_KurierUPS.ShipWebReference.NotificationType notn =
                     new i_KurierUPS.ShipWebReference.NotificationType();
-                    // Section 791
                     i_KurierUPS.ShipWebReference.EmailDetailsType emldt =
                       new i_KurierUPS.ShipWebReference.EmailDetailsType();
-                    // Section 792
                     string[] Emails = { Nadawca.Email, Odbiorca.Email };
                     // Notifications go to both the sender and the recipient address in one entry.
                     emldt.EMailAddress = Emails;
-                    // Section 798
                     notn.EMail = emldt;
                     notn.NotificationCode = "6";
 
-                    // Section 800
                     notArr[0] = notn;
                     shso.Notification = notArr;
                 }
 
-                // Section 800
                 if (Uslugi.Potwierdzenie)
                 {
                     i_KurierUPS.ShipWebReference.DeliveryConfirmationType dc =
@@ -327,7 +288,6 @@ namespace i_KurierUPS
                     shso.DeliveryConfirmation = dc;
                 }
 
-                // Section 843
                 if (Uslugi.DostarczenieSobota)
                 {
                     // The service option is switched on by the indicator element being present, so
@@ -335,13 +295,11 @@ namespace i_KurierUPS
                     shso.SaturdayDeliveryIndicator = "";
                 }
                 
-                // Section 873
                 if (Uslugi.ZwrotDokumentu)
                 {
                     shso.ReturnOfDocumentIndicator = "";
                 }
                                
-                // Section 896
                 if (Uslugi.COD)
                 {
                     i_KurierUPS.ShipWebReference.CODType codt =
@@ -363,7 +321,6 @@ namespace i_KurierUPS
                 // the first iIlePackTmp slots are filled, and the unfilled slots stay null.
                 i_KurierUPS.ShipWebReference.PackageType[] pkgArr = 
                   new i_KurierUPS.ShipWebReference.PackageType[Math.Max(20, Paczki.IlePaczek)];
-                //Section 910
                 int iIlePackTmp = Paczki.IlePaczek == 0 ? 1 : Paczki.IlePaczek;
                 i_KurierUPS.ShipWebReference.PackageType pkgi =
                       new i_KurierUPS.ShipWebReference.PackageType();
@@ -378,10 +335,8 @@ namespace i_KurierUPS
                 pType =
                   new i_KurierUPS.ShipWebReference.ShipUnitOfMeasurementType();
                 
-				// Section 914
                 pType.Code = "KGS";
                 pwt.UnitOfMeasurement = pType; 
-				// Section 915
                 pkgi.PackageWeight = pwt;
 
 				if (Paczki.PodanoWymiary)
@@ -399,10 +354,8 @@ namespace i_KurierUPS
                     pkgi.Dimensions = pd;
 				}
 
-				// Section 926
                 i_KurierUPS.ShipWebReference.PackageDeclaredValueType pDV;
                 pDV = new i_KurierUPS.ShipWebReference.PackageDeclaredValueType();
-				// Section 927
                 pDV.CurrencyCode = "PLN";
 				// The declared value is split per package the same way as the weight. For example,
 				// a Wartosc of 300 over 3 packages sends 100.00 on each package.
@@ -413,17 +366,13 @@ namespace i_KurierUPS
                 pso.DeclaredValue = pDV;
                 pkgi.PackageServiceOptions = pso;
 
-				// Section 980
 				int iPalety = Paczki.IleSztukNaPalecie;
                 
-				// Section 941
                 i_KurierUPS.ShipWebReference.PackagingType pt;
                 pt = new i_KurierUPS.ShipWebReference.PackagingType();
-				// Section 942
                 pt.Code = Paczki.TypOpakowania;
                 pkgi.Packaging = pt;
                 
-				// Section 944
                 for (int i = 0; i < iIlePackTmp; i++)
                 {
                   // Every slot from 0 to iIlePackTmp-1 gets the same pkgi instance, so all
@@ -432,7 +381,6 @@ namespace i_KurierUPS
                   pkgArr.SetValue(pkgi, i);
                 }
 
-				// Section 995
                 s.Package = pkgArr;
 
                 /* Masz 20 referencji ale UPS Polska przyjmuje tylko 2 */
@@ -455,7 +403,6 @@ namespace i_KurierUPS
                 }
                 s.ReferenceNumber = arRef;
 
-                // Section 997
                 i_KurierUPS.ShipWebReference.LabelSpecificationType lspec = 
                   new i_KurierUPS.ShipWebReference.LabelSpecificationType();
                 i_KurierUPS.ShipWebReference.LabelStockSizeType stockSize = 
@@ -470,13 +417,10 @@ namespace i_KurierUPS
                 lspec.LabelImageFormat = stockType;
                 sr.LabelSpecification = lspec;
 
-                // Section 998
                 i_KurierUPS.ShipWebReference.PaymentInfoType piType = 
                   new i_KurierUPS.ShipWebReference.PaymentInfoType();
-                // Section 999
                 i_KurierUPS.ShipWebReference.ShipmentChargeType sChargeType = 
                   new i_KurierUPS.ShipWebReference.ShipmentChargeType();
-                // Section 911
                 if (Platnik.CzyNadawca)
                 {
                     i_KurierUPS.ShipWebReference.BillShipperType lBType = 
@@ -485,7 +429,6 @@ namespace i_KurierUPS
                     sChargeType.BillShipper = lBType;
                 }
                 
-                // Section 912
                 if (Platnik.CzyOdbiorca)
                 {
                     i_KurierUPS.ShipWebReference.BillReceiverType blType = 
@@ -499,7 +442,6 @@ namespace i_KurierUPS
                     blType.Address = blAddrType;
                     sChargeType.BillReceiver = blType;
                 }
-                // Section 913
                 if (Platnik.CzyInny)
                 {
                     i_KurierUPS.ShipWebReference.BillThirdPartyChargeType btpType = 
@@ -512,7 +454,6 @@ namespace i_KurierUPS
                     btpType.Address = accType;
                     sChargeType.BillThirdParty = btpType;
                 }
-                // Section 914
                 sChargeType.Type = "01";
                 i_KurierUPS.ShipWebReference.ShipmentChargeType[] shtc = 
                   new i_KurierUPS.ShipWebReference.ShipmentChargeType[1];
