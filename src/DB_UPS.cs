@@ -67,7 +67,6 @@ namespace i_KurierUPS
             List<byte[]> _Etykiety = new List<byte[]>();
             string qs = string.Format("SELECT Lp, Etykieta, NrMonitorowania FROM [dbo].[__UPS_Paczki] WHERE id_przesylki={0}", id_przesylki);
 
-            byte[] _byte;
             using (var cn = new SqlConnection(sConStr))
             {
                 if (cn.State.ToString() == "Closed")
@@ -84,8 +83,7 @@ namespace i_KurierUPS
                             {
                                 // The cast throws if a row holds NULL in Etykieta, and the callers
                                 // then show that message.
-                                _byte = (byte[])rdSql["Etykieta"];
-                                _Etykiety.Add(_byte);
+                                _Etykiety.Add((byte[])rdSql["Etykieta"]);
                             }
                         }
                     }
@@ -99,8 +97,7 @@ namespace i_KurierUPS
         /// </summary>
         static string UtworzPdfZGIF(List<byte[]> _Etykiety, bool bCzyObracac = false)
         {
-            string sTwPlikPdf = "";
-            sTwPlikPdf = sTwPlikPdf = Path.GetTempPath() + Guid.NewGuid().ToString() + ".pdf";
+            string sTwPlikPdf = Path.GetTempPath() + Guid.NewGuid().ToString() + ".pdf";
             iTextSharp.text.Document document = new iTextSharp.text.Document(new iTextSharp.text.Rectangle(288f, 144f), 40, 40, 40, 40);
             // The 288x144 size passed to the constructor is replaced here, so every page is
             // landscape A4 with 40pt margins.

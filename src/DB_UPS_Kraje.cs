@@ -23,12 +23,8 @@ namespace i_KurierUPS
 
         public DataTable DajKraje(string sConStr)
         {
-            DataTable dtResult = new DataTable();
-
             // The null argument means no query parameters are passed.
-            dtResult = Pomocne.Pomocne.Result("SELECT id_kraju, [Kod], [Opis], [Nazwa], [Aktywny] FROM [dbo].[__UPS_Kraje]", null, sConStr);
-
-            return dtResult;
+            return Pomocne.Pomocne.Result("SELECT id_kraju, [Kod], [Opis], [Nazwa], [Aktywny] FROM [dbo].[__UPS_Kraje]", null, sConStr);
         }
 
         /// <summary>

@@ -9,11 +9,7 @@ namespace i_KurierUPS
     {
         public DataTable DajOpakowania(string sConStr)
         {
-            DataTable dtResult = new DataTable();
-
-            dtResult = Pomocne.Pomocne.Result("SELECT id, [Value] AS [Wartość], [Description] AS [Nazwa], [Active] AS [Aktywny] FROM [dbo].[__UPS_TypyOpakowania]", null, sConStr);
-
-            return dtResult;
+            return Pomocne.Pomocne.Result("SELECT id, [Value] AS [Wartość], [Description] AS [Nazwa], [Active] AS [Aktywny] FROM [dbo].[__UPS_TypyOpakowania]", null, sConStr);
         }
     }
 }

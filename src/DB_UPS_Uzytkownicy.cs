@@ -29,9 +29,7 @@ namespace i_KurierUPS
 		/// </summary>
 		public DataTable DajUzytkownikow(string sConStr)
 		{
-			DataTable dt = new DataTable();
-			dt = Pomocne.Pomocne.Result("SELECT I.*, U.Nazwa AS [Nazwa] FROM [dbo].[__UPS_Identyfikacja] AS I JOIN [dbo].[vUzytkownik] AS U ON  (I.id_user=U.id_usera)", null, sConStr);
-			return dt;
+			return Pomocne.Pomocne.Result("SELECT I.*, U.Nazwa AS [Nazwa] FROM [dbo].[__UPS_Identyfikacja] AS I JOIN [dbo].[vUzytkownik] AS U ON  (I.id_user=U.id_usera)", null, sConStr);
 		}
 
 		/// <summary>

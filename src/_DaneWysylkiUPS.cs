@@ -81,11 +81,11 @@ namespace i_KurierUPS
             // A null setting leaves the reference null, which Wyslij tolerates.
             if (Properties.Settings.Default.Referencje_NrReferencyjny1_Tekst != null)
             {
-                NrReferencyjny1 = (string)Properties.Settings.Default.Referencje_NrReferencyjny1_Tekst;    
+                NrReferencyjny1 = Properties.Settings.Default.Referencje_NrReferencyjny1_Tekst;    
             }
             if (Properties.Settings.Default.Referencje_NrReferencyjny2_Tekst != null)
             {
-                NrReferencyjny2 = (string)Properties.Settings.Default.Referencje_NrReferencyjny2_Tekst;
+                NrReferencyjny2 = Properties.Settings.Default.Referencje_NrReferencyjny2_Tekst;
             }
             if (Properties.Settings.Default.Uslugi_PotwDoreczenia_Checked)
             {
@@ -329,7 +329,7 @@ namespace i_KurierUPS
                 // The total weight is split evenly across packages. For example, a Waga of 10 over
                 // 4 packages sends 2.50 per package. It is formatted with "F" and the invariant
                 // culture so the decimal separator is always a dot.
-                pwt.Weight = Convert.ToDecimal(Paczki.Waga/iIlePackTmp)
+                pwt.Weight = (Paczki.Waga/iIlePackTmp)
                   .ToString("F", CultureInfo.InvariantCulture.NumberFormat);
                 i_KurierUPS.ShipWebReference.ShipUnitOfMeasurementType pType;
                 pType =
@@ -343,9 +343,9 @@ namespace i_KurierUPS
 				{
 					i_KurierUPS.ShipWebReference.DimensionsType pd =
                     new i_KurierUPS.ShipWebReference.DimensionsType();
-                    pd.Length = Convert.ToDecimal(Paczki.Dlugosc).ToString("F", CultureInfo.InvariantCulture);
-                    pd.Width = Convert.ToDecimal(Paczki.Szerokosc).ToString("F", CultureInfo.InvariantCulture);
-                    pd.Height = Convert.ToDecimal(Paczki.Wysokosc).ToString("F", CultureInfo.InvariantCulture); ;
+                    pd.Length = Paczki.Dlugosc.ToString("F", CultureInfo.InvariantCulture);
+                    pd.Width = Paczki.Szerokosc.ToString("F", CultureInfo.InvariantCulture);
+                    pd.Height = Paczki.Wysokosc.ToString("F", CultureInfo.InvariantCulture);
                     i_KurierUPS.ShipWebReference.ShipUnitOfMeasurementType pt0;
                     pt0 =
                       new i_KurierUPS.ShipWebReference.ShipUnitOfMeasurementType();
@@ -359,7 +359,7 @@ namespace i_KurierUPS
                 pDV.CurrencyCode = "PLN";
 				// The declared value is split per package the same way as the weight. For example,
 				// a Wartosc of 300 over 3 packages sends 100.00 on each package.
-				pDV.MonetaryValue = Convert.ToDecimal(Paczki.Wartosc/iIlePackTmp)
+				pDV.MonetaryValue = (Paczki.Wartosc/iIlePackTmp)
                   .ToString("F", CultureInfo.InvariantCulture);
                 i_KurierUPS.ShipWebReference.PackageServiceOptionsType pso;
                 pso =new i_KurierUPS.ShipWebReference.PackageServiceOptionsType();
